@@ -1,0 +1,7 @@
+namespace Common.Stats
+{
+  public enum PorownanieUzytkownikowTyp { 
+    Dziennie,
+    Miesiecznie
+  }
+}

@@ -1,0 +1,47 @@
+using Meltalix;
+using Meltalix.DB.Model;
+using NHibernate;
+using NHibernate.Linq;
+using System;
+using System.Linq;
+
+namespace Common.Stats
+{
+    public class StatystykiDaneClass
+    {
+        private readonly NHibernate.ISession session;
+
+        public StatystykiDaneClass(ISession session) => this.session = session;
+
+        public Meltalix.DB.Model.Statystyki Statystyka { get; set; }
+
+        public TimeSpan CzasPracy
+        {
+            get
+            {
+                TimeSpan timeSpan = TimeSpan.FromMinutes((this.Statystyka.CzasWylogowania.Value - this.Statystyka.CzasLogowania.Value).TotalMinutes);
+                return new TimeSpan(timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
+            }
+        }
+
+        public Kontrahenci Firma
+        {
+            get
+            {
+                return this.session.Query<Kontrahenci>().FirstOrDefault<Kontrahenci>((System.Linq.Expressions.Expression<Func<Kontrahenci, bool>>)(k1 => k1.NIP == this.Statystyka.Kontrahent)) ?? new Kontrahenci();
+            }
+        }
+
+        public TimeSpan EfektCzasPracy
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(this.Statystyka.EfektywnyCzasPracy))
+                    return new TimeSpan(0L);
+                TimeSpan result;
+                TimeSpan.TryParse(this.Statystyka.EfektywnyCzasPracy, out result);
+                return result;
+            }
+        }
+    }
+}
