@@ -29,7 +29,7 @@ namespace Common.Stats
             this.statsFk_item = statsFk_item;
             this.koszt_poprawiania = ConfiguractionWrapper.GetConfigValue<long>(KonfiguracjaField.RentownoscKosztPoprawiania, context.DbSession).LongToDecimal();
             this.koszt_skanowania = ConfiguractionWrapper.GetConfigValue<long>(KonfiguracjaField.RentownoscKosztSkanowania, context.DbSession).LongToDecimal();
-            this.rentownoscWgMiesCzynn = ConfiguractionWrapper.GetConfigValue<bool>(KonfiguracjaField.RentownoscWgMiesCzynn, context.DbSession, false);
+            this.rentownoscWgMiesCzynn = ConfiguractionWrapper.GetConfigValue<bool>(KonfiguracjaField.RentownoscWgMiesCzynnosci, context.DbSession, false);
         }
 
         private bool Validate()
@@ -118,8 +118,8 @@ namespace Common.Stats
             var fk_name = this.program.GetSqlNameByFirmName(k.Kontrahent.OptimaLogin);
             if (!string.IsNullOrEmpty(fk_name))
             {
-                k.IloscDokFkZakup = this.statsFk_item.GetFkDocCount(fk_name, start, stop, TypRejestru.ZAKUP);
-                k.IloscDokFkSprzedaz = this.statsFk_item.GetFkDocCount(fk_name, start, stop, TypRejestru.SPRZEDAZ);
+                k.IloscDokFkZakup = this.statsFk_item.GetFkDocCount(fk_name, start, stop, TypRejestru.Zakup);
+                k.IloscDokFkSprzedaz = this.statsFk_item.GetFkDocCount(fk_name, start, stop, TypRejestru.Sprzedaz);
             }
             k.OplataMiesiecznaKlienta = this.PlatnoscByMonths(start, month_count, k.Kontrahent.ID);
             k.Reset();

@@ -189,7 +189,7 @@ namespace Common.Stats
                 CzasKsiegowaniaMeltalixMs = list_meltalix.Where(q => q.CzasWprowadzenia.HasValue).Sum(q => q.CzasWprowadzenia.Value),
                 IloscDokWczesniejPoprawionych= list_meltalix_popr.Count,
                 CzasKsiegowaniaPoprawionychMs = list_meltalix_popr.Where(q => q.CzasWprowadzenia.HasValue).Sum(q => q.CzasWprowadzenia.Value),
-                PorownanieUzytkownikowTyp=Common.Enums.PorownanieUzytkownikowTyp.Dziennie,
+                PorownanieUzytkownikowTyp=PorownanieUzytkownikowTyp.Dziennie,
             };
 
             stat_item.Add(dt, stat_item2);
@@ -248,7 +248,7 @@ namespace Common.Stats
             {
                 switch (PorownanieUzytkownikowTyp)
                 {
-                    case Common.Enums.PorownanieUzytkownikowTyp.Dziennie:
+                    case PorownanieUzytkownikowTyp.Dziennie:
                         return Common.Functions.Converters.DateToString(DataZdarzenia);
                     default:
                         return RokMiesiac;

@@ -25,8 +25,8 @@ namespace Common.Stats {
       this.context = context;
       this.program = program;
       this.statsFk_item = statsFk_item;
-      koszt_poprawiania = ConfiguractionWrapper.GetConfigValue<long>(KonfiguracjaField.KosztPoprawiania, context.DbSession, default).LongToDecimal();
-      koszt_skanowania = ConfiguractionWrapper.GetConfigValue<long>(KonfiguracjaField.KosztSkanowania, context.DbSession, default).LongToDecimal();
+      koszt_poprawiania = ConfiguractionWrapper.GetConfigValue<long>(KonfiguracjaField.RentownoscKosztPoprawiania, context.DbSession, default).LongToDecimal();
+      koszt_skanowania = ConfiguractionWrapper.GetConfigValue<long>(KonfiguracjaField.RentownoscKosztSkanowania, context.DbSession, default).LongToDecimal();
       rentownoscWgMiesCzynn = ConfiguractionWrapper.GetConfigValue<bool>(KonfiguracjaField.RentownoscWgMiesCzynnosci, context.DbSession, false);
     }
     /// <summary>
@@ -95,7 +95,7 @@ namespace Common.Stats {
     }
 
     public void PoliczIloscDokumentow(RentownoscItem r, List<DaneFaktury> docs, DateTime start, DateTime stop) {
-      r.DokumentyEva = docs.Count(x => x.DaneFakturyType == DaneFakturyType.EVA);
+      r.DokumentyEva = docs.Count(x => x.DaneFakturyType == DaneFakturyType.Eva);
       r.DokumentyPoprawioneZakup = docs.Count(c => c.Status == DaneFakturyStatus.Poprawiony && c.TypeDoc == TypRejestruView.Zakup);
       r.DokumentyPoprawioneSprzedaz = docs.Count(c => c.Status == DaneFakturyStatus.Poprawiony && c.TypeDoc == TypRejestruView.Sprzedaz);
       var optimaKnt = program.GetSqlNameByFirmName(r.Klient.OptimaLogin);

@@ -1,0 +1,9 @@
+namespace Common.Enums
+{
+    public enum DaneFakturyType
+    {
+        Live,
+        Eva,
+        Optima
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meltalix.Data.Interfaces
+{
+    public interface IProgramFKClass
+    {
+        /// <summary>
+        /// Nazwa bazy firmy w programie FK
+        /// </summary>
+        string GetSqlNameByFirmName(string firma);
+    }
+}
