@@ -18,9 +18,9 @@ namespace Meltalix.DB
                 c.Property(x => x.OptimaLogin);
                 c.Property(x => x.NIP);
                 c.ManyToOne(x => x.Users, m => m.Column("ID_User"));
-                c.Bag(x => x.AudytCheck, m => { m.Key(k => k.Column("ID_Kontrahent")); m.Inverse(true); });
-                c.Bag(x => x.DaneFaktur, m => { m.Key(k => k.Column("ID_Kontrahent")); m.Inverse(true); });
-                c.Bag(x => x.PodatnikParametry, m => m.Key(k => k.Column("ID_Kontrahent")));
+                c.Bag(x => x.AudytCheck, m => { m.Key(k => k.Column("ID_Kontrahent")); m.Inverse(true); }, r => r.OneToMany());
+                c.Bag(x => x.DaneFaktur, m => { m.Key(k => k.Column("ID_Kontrahent")); m.Inverse(true); }, r => r.OneToMany());
+                c.Bag(x => x.PodatnikParametry, m => m.Key(k => k.Column("ID_Kontrahent")), r => r.OneToMany());
             });
             mapper.Class<Users>(c =>
             {
@@ -28,9 +28,9 @@ namespace Meltalix.DB
                 c.Property(x => x.Name);
                 c.Property(x => x.EvaUser);
                 c.Property(x => x.Aktywny);
-                c.Bag(x => x.Kontrahenci, m => { m.Key(k => k.Column("ID_User")); m.Inverse(true); });
-                c.Bag(x => x.ZeskanowaneFaktury, m => m.Key(k => k.Column("ID_User")));
-                c.Bag(x => x.WynagrodzeniaPrac, m => m.Key(k => k.Column("ID_User")));
+                c.Bag(x => x.Kontrahenci, m => { m.Key(k => k.Column("ID_User")); m.Inverse(true); }, r => r.OneToMany());
+                c.Bag(x => x.ZeskanowaneFaktury, m => m.Key(k => k.Column("ID_User")), r => r.OneToMany());
+                c.Bag(x => x.WynagrodzeniaPrac, m => m.Key(k => k.Column("ID_User")), r => r.OneToMany());
             });
             mapper.Class<WynagrodzeniaPrac>(c =>
             {
@@ -125,7 +125,7 @@ namespace Meltalix.DB
                 c.Property(x => x.StatusHistoryczny);
                 c.Property(x => x.StatusPodatnika);
                 c.Property(x => x.PodatekZasada);
-                c.Bag(x => x.PodatnikWspolnicy, m => m.Key(k => k.Column("ID_PodatnikParametry")));
+                c.Bag(x => x.PodatnikWspolnicy, m => m.Key(k => k.Column("ID_PodatnikParametry")), r => r.OneToMany());
             });
             mapper.Class<PodatnikWspolnicy>(c =>
             {
