@@ -3,6 +3,12 @@ using Meltalix.DB.Model;
 using NHibernate;
 using Stubs.Hosts;
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Common.Stats.Tests
 {
@@ -33,6 +39,14 @@ namespace Common.Stats.Tests
         protected static Kontrahenci Klient(string login, string nip = null, Users opiekun = null)
         {
             return new Kontrahenci { OptimaLogin = login, NIP = nip, Users = opiekun };
+        }
+
+        /// <summary>
+        /// Wiersze wykresu: Argument i Value
+        /// </summary>
+        protected static Dictionary<string, int> Wiersze(DataTable table)
+        {
+            return table.Rows.Cast<DataRow>().ToDictionary(r => r["Argument"].ToString(), r => (int)r["Value"]);
         }
 
         public void Dispose()

@@ -131,7 +131,7 @@ namespace Common.Stats {
         r.CzasPracyKsiegowanie += czasKsieg;
         r.KosztRejestracji += Math.Round(czasKsieg * cost, 2);
         r.KosztRejestracjiCalcTxt += $"{timeSpan_book.TotalHours2()} godz. {timeSpan_book.Minutes} min. {timeSpan_book.Seconds} sec. * {Math.Round(cost, 2)} zł/min. +";
-        var czasPop = new TimeSpan(zatwierdzajacy_lista.Where(m => m.CzasPoprawiania.HasValue).Sum(n => n.CzasPoprawiania.Value));
+        var czasPop = TimeSpan.FromMilliseconds(zatwierdzajacy_lista.Where(m => m.CzasPoprawiania.HasValue).Sum(n => n.CzasPoprawiania.Value));
         r.CzasPracyPoprawianie += Convert.ToDecimal(czasPop.TotalMinutes);
       }
       r.KosztRejestracjiCalcTxt = r.KosztRejestracjiCalcTxt.TrimEnd('+');
