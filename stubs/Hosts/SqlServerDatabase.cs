@@ -13,6 +13,7 @@ namespace Stubs.Hosts
 {
     public class SqlServerDatabase : IDisposable
     {
+        private const string ConnectionString = "Data Source=:memory:";
         private static readonly Configuration configuration = CreateConfiguration();
         private static readonly ISessionFactory factory = configuration.BuildSessionFactory();
         private readonly SqliteConnection connection;
@@ -21,8 +22,7 @@ namespace Stubs.Hosts
 
         public SqlServerDatabase()
         {
-            connection = (SqliteConnection)new SqlServerDriver().CreateConnection();
-            connection.ConnectionString = "Data Source=:memory:";
+            connection = new SqliteConnection(ConnectionString);
             connection.Open();
             SqlServerDriver.AddFunctions(connection);
             new SchemaExport(configuration).Execute(false, true, false, connection, null);
@@ -36,7 +36,7 @@ namespace Stubs.Hosts
             {
                 db.Dialect<SQLiteDialect>();
                 db.Driver<SqlServerDriver>();
-                db.ConnectionString = "Data Source=:memory:";
+                db.ConnectionString = ConnectionString;
                 db.KeywordsAutoImport = Hbm2DDLKeyWords.None;
             });
             cfg.AddMapping(Mapowanie.Utworz());
