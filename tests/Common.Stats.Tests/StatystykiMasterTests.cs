@@ -15,20 +15,23 @@ namespace Common.Stats.Tests
         [Fact]
         public void GetAllStats_WydajnoscAktywnychUzytkownikowZDni()
         {
-            Zapisz(new Users { Name = "jan", Aktywny = true }, new Users { Name = "ewa", Aktywny = false }, new Users { Name = "bez_wpisow", Aktywny = true },
+            Zapisz(new Users { Name = "jan", Aktywny = true }, new Users { Name = "ewa", Aktywny = false }, new Users { Name = "bez_wpisow", Aktywny = true }, new Users { Name = "bez_wylogowania", Aktywny = true },
                 new Statystyki { User = "jan", CzasLogowania = Dzien.AddHours(8), CzasWylogowania = Dzien.AddHours(10), EfektywnyCzasPracy = "01:30:00", IloscFakturWprowadzonych = 45 },
                 new Statystyki { User = "JAN", CzasLogowania = Dzien.AddHours(12), CzasWylogowania = Dzien.AddHours(12.5), IloscFakturWprowadzonych = 15 },
                 new Statystyki { User = "jan", CzasLogowania = Dzien.AddDays(1).AddHours(8), CzasWylogowania = Dzien.AddDays(1).AddHours(9), IloscFakturWprowadzonych = 30 },
-                new Statystyki { User = "ewa", CzasLogowania = Dzien.AddHours(8), CzasWylogowania = Dzien.AddHours(9), IloscFakturWprowadzonych = 10 });
+                new Statystyki { User = "ewa", CzasLogowania = Dzien.AddHours(8), CzasWylogowania = Dzien.AddHours(9), IloscFakturWprowadzonych = 10 },
+                new Statystyki { User = "bez_wylogowania", CzasLogowania = Dzien.AddHours(8), IloscFakturWprowadzonych = 5 });
 
             var stats = StatystykiMaster.GetAllStats(Dzien, Dzien.AddDays(1), Session);
 
-            Assert.Equal(new[] { "jan" }, stats.Keys);
+            Assert.Equal(new[] { "jan", "bez_wylogowania" }, stats.Keys);
             Assert.Equal(90, stats["jan"].WprowadzoneAll);
             Assert.Equal(2, stats["jan"].IloscWpisow);
             // dzień 1: 60 dok / 90 min efektywnego czasu; dzień 2 bez efektywnego czasu: 30 dok / 60 min zalogowania
             Assert.Equal(60.0 / 90 + 0.5, stats["jan"].WydajnoscRzeczywista, 10);
             Assert.Equal(0.58, stats["jan"].GetSredniaRzeczywistaByWpisy());
+            // bez czasu wylogowania i efektywnego czasu nie ma z czego liczyć wydajności
+            Assert.Equal((5, 1, 0.0), (stats["bez_wylogowania"].WprowadzoneAll, stats["bez_wylogowania"].IloscWpisow, stats["bez_wylogowania"].WydajnoscRzeczywista));
         }
 
         private (Users, Users) ZapiszFaktury()

@@ -63,7 +63,7 @@ namespace Common.Stats
       if (num3 > 0 && timeSpan1.TotalMinutes == 0.0)
         timeSpan1 = TimeSpan.FromMinutes(num2);
       double totalMinutes = timeSpan1.TotalMinutes;
-      double num4 = (double) num3 / totalMinutes;
+      double num4 = totalMinutes > 0.0 ? (double) num3 / totalMinutes : 0.0;
       if (!result.ContainsKey(user))
         result.Add(user, new StatsFunctions());
       if (num3 <= 0)
