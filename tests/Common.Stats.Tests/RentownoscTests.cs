@@ -65,6 +65,23 @@ namespace Common.Stats.Tests
             Assert.Equal((3m, 3, 3, 1, 1, 597), (r.EfektywnyCzasPracyMin, r.IloscDokMeltalix, r.IloscDokRazem, r.IloscDokEva, r.IloscDokPoprawionych, r.CzasRCP));
             Assert.Equal((3m, 1.5m, 298.5m, 1.5m, 304.5m), (r.KosztPoprawiania, r.KosztSkanowania, r.KosztRCP, r.KosztKsiegowania, r.KosztPracy));
             Assert.Equal((295.5m, 1.97m, 60m), (r.Zyskownosc, r.Efektywnosc, r.PrzychodRoboczogodzina));
+
+            // kwiecień: ewa 30 zł/godz. do 15., od 16. bez daty końca 60 zł/godz.; RCP i czynności w maju do 31.
+            var ewa = new Users { Name = "ewa" };
+            ewa.WynagrodzeniaPrac.Add(new WynagrodzeniaPrac { DataOd = new DateTime(2024, 1, 1), DataDo = new DateTime(2024, 4, 15), Kwota = 30 });
+            ewa.WynagrodzeniaPrac.Add(new WynagrodzeniaPrac { DataOd = new DateTime(2024, 4, 16), Kwota = 60 });
+            Zapisz(ewa.WynagrodzeniaPrac[0], ewa.WynagrodzeniaPrac[1], ewa,
+                new DaneFaktury { Kontrahent = k, Local = true, DaneFakturyType = DaneFakturyType.Eva, DataDokumentuFK = new DateTime(2024, 4, 10), Zatwierdzil = "ewa", CzasWprowadzenia = 60000, DataPoprawienia = new DateTime(2024, 4, 10) },
+                new DaneFaktury { Kontrahent = k, Local = true, DaneFakturyType = DaneFakturyType.Optima, DataDokumentuFK = new DateTime(2024, 4, 20), Zatwierdzil = "ewa", CzasWprowadzenia = 120000, DataPoprawienia = new DateTime(2024, 4, 30, 12, 0, 0) },
+                new RejestrPracy { Users = ewa, Kontrahenci = k, Start = new DateTime(2024, 5, 5, 8, 0, 0), Stop = new DateTime(2024, 5, 5, 9, 0, 0), CzasTrwaniaMin = 60 },
+                new RejestrPracy { Users = ewa, Kontrahenci = k, Start = new DateTime(2024, 5, 31, 8, 0, 0), Stop = new DateTime(2024, 5, 31, 8, 30, 0), CzasTrwaniaMin = 30 },
+                new RejestrCzynnosciKnt { Users = ewa, Kontrahenci = k, Start = new DateTime(2024, 5, 31, 10, 0, 0), CzasTrwania = 10 });
+
+            r = Raport(ewa, k, new DateTime(2024, 4, 1), new DateTime(2024, 4, 30));
+
+            // księgowanie 1 min * 0,50 + 2 min * 1,00; poprawianie 2 * 1,50 + Eva 1,50; RCP 60 min * 0,50 + 30 min * 1,00
+            Assert.Equal((3m, 2.5m, 2, 4.5m), (r.EfektywnyCzasPracyMin, r.KosztKsiegowania, r.IloscDokPoprawionych, r.KosztPoprawiania));
+            Assert.Equal((90, 60m, 10m), (r.CzasRCP, r.KosztRCP, r.CzynnosciDodatkoweCzasPracy));
         }
 
         [Fact]

@@ -100,6 +100,7 @@ namespace Common.Stats
             this.KosztPoprawiania = 0;
             this.KosztSkanowania = 0;
             this.KosztRCP = 0;
+            this.CzasRCP = 0;
             this.IloscDokRazem = 0;
             this.IloscDokEva = 0;
             this.IloscDokPoprawionych = 0;

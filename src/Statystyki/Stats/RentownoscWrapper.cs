@@ -74,7 +74,7 @@ namespace Common.Stats
         {
             var koszty_pracy = user.WynagrodzeniaPrac.Where(a =>
                 (a.DataDo >= start && a.DataOd <= stop) ||
-                (a.DataDo == null && start >= a.DataOd)
+                (a.DataDo == null && a.DataOd <= stop)
             ).ToList();
 
             if (koszty_pracy.Count == 0)
@@ -141,32 +141,33 @@ namespace Common.Stats
                     dict.Add((DaneFakturyType)r[0], Convert.ToInt32(r[1]));
                 }
                 k.IloscDokMeltalix += dict.Sum(x => x.Value);
-                k.IloscDokPoprawionych = this.GetPoprawione(kp.Key, k.Kontrahent);
-                k.KosztPoprawiania = k.IloscDokPoprawionych * this.koszt_poprawiania;
+                var poprawione = this.GetPoprawione(kp.Key, k.Kontrahent);
+                k.IloscDokPoprawionych += poprawione;
+                k.KosztPoprawiania += poprawione * this.koszt_poprawiania;
 
-                this.PoliczKosztPracy(start, stop, k, dict, kp.Value);
+                this.PoliczKosztPracy(kp.Key.Start, kp.Key.End, k, dict, kp.Value, Convert.ToDecimal(time.TotalMinutes));
             }
         }
 
         private int GetCasPracyCzynnosciDod(DateTime start, DateTime stop, Users u, Kontrahenci k)
         {
             var rejestr_plus = this.context.DbSession.Query<RejestrCzynnosciKnt>()
-                .Where(a => a.Users.ID == u.ID && a.Kontrahenci.ID == k.ID && a.Start >= start.AddMonths(1) && a.Start <= stop.AddMonths(1).EndDay()).ToList().Sum(x => x.CzasTrwania);
+                .Where(a => a.Users.ID == u.ID && a.Kontrahenci.ID == k.ID && a.Start >= start.AddMonths(1) && a.Start < stop.AddDays(1).AddMonths(1)).ToList().Sum(x => x.CzasTrwania);
             return rejestr_plus;
         }
 
         private int GetPoprawione(DateRange dr, Kontrahenci k)
         {
             var rejestr = this.context.DbSession
-                .CreateSQLQuery("select count(*) FROM [DaneFaktury] where DataPoprawienia>=:start and DataPoprawienia<=:stop and [ID_Kontrahent]=:knt")
+                .CreateSQLQuery("select count(*) FROM [DaneFaktury] where DataPoprawienia>=:start and DataPoprawienia<:stop and [ID_Kontrahent]=:knt")
                 .SetParameter("start", dr.Start.Date)
-                .SetParameter("stop", dr.End.Date)
+                .SetParameter("stop", dr.End.AddDays(1).Date)
                 .SetParameter("knt", k.ID)
                 .UniqueResult<int>();
             return rejestr;
         }
 
-        private void PoliczKosztPracy(DateTime start, DateTime stop, RaportPlItem k, Dictionary<DaneFakturyType, int> counts, decimal koszt_min_pracy)
+        private void PoliczKosztPracy(DateTime start, DateTime stop, RaportPlItem k, Dictionary<DaneFakturyType, int> counts, decimal koszt_min_pracy, decimal czas_pracy_min)
         {
             foreach (var v in counts)
             {
@@ -185,14 +186,15 @@ namespace Common.Stats
             }
 
             var addMonthRcp = this.rentownoscWgMiesCzynn ? 0 : 1;
-            var q2 = this.context.DbSession.Query<RejestrPracy>().Where(a => a.Kontrahenci.ID == k.Kontrahent.ID && a.Start >= start.AddMonths(addMonthRcp) && a.Stop <= stop.AddMonths(addMonthRcp));
+            var q2 = this.context.DbSession.Query<RejestrPracy>().Where(a => a.Kontrahenci.ID == k.Kontrahent.ID && a.Start >= start.AddMonths(addMonthRcp) && a.Stop < stop.AddDays(1).AddMonths(addMonthRcp));
             if (q2.Count() > 0)
             {
-                k.CzasRCP = q2.Sum(z => z.CzasTrwaniaMin);
-                k.KosztRCP = k.CzasRCP * koszt_min_pracy;
+                var czas_rcp = q2.Sum(z => z.CzasTrwaniaMin);
+                k.CzasRCP += czas_rcp;
+                k.KosztRCP += czas_rcp * koszt_min_pracy;
             }
 
-            k.KosztKsiegowania += k.EfektywnyCzasPracyMin * koszt_min_pracy;
+            k.KosztKsiegowania += czas_pracy_min * koszt_min_pracy;
         }
 
         private decimal GetTerminowosc(int knt_id, DateTime start, DateTime stop)
