@@ -136,11 +136,11 @@ namespace Common.Stats.Tests
             Assert.Equal(new[] { (new DateTime(2024, 1, 1), new DateTime(2024, 2, 15), 1m), (new DateTime(2024, 2, 16), new DateTime(2024, 3, 31), 2m) },
                 okresy.Select(o => (o.Key.Start, o.Key.End, o.Value)));
         }
-        private RentownoscItem RentownoscKlienta(Kontrahenci k)
+        private RentownoscItem RentownoscKlienta(Kontrahenci k, DateTime miesiac)
         {
             var item = new RentownoscItem();
             item.Init(Session.Get<Kontrahenci>(k.ID), Session);
-            new RentownoscWrapperV2(Context, fk, fk).DoAnalizeAll(new List<RentownoscItem> { item }, Marzec, Marzec);
+            new RentownoscWrapperV2(Context, fk, fk).DoAnalizeAll(new List<RentownoscItem> { item }, miesiac, miesiac);
             return item;
         }
 
@@ -157,7 +157,7 @@ namespace Common.Stats.Tests
                 new RejestrPracy { Users = jan, Kontrahenci = k, Start = new DateTime(2024, 3, 10, 8, 0, 0), Stop = new DateTime(2024, 3, 10, 8, 40, 0), CzasTrwaniaMin = 40 },
                 new RejestrPracy { Users = jan, Kontrahenci = k, Start = new DateTime(2024, 4, 2, 8, 0, 0), Stop = new DateTime(2024, 4, 2, 9, 30, 0), CzasTrwaniaMin = 90 });
 
-            var r = RentownoscKlienta(k);
+            var r = RentownoscKlienta(k, Marzec);
 
             Assert.Equal((600m, 1, 1, 1, 3, 2, 1), (r.KwotaZafakturowania, r.DokumentyEva, r.DokumentyPoprawioneZakup, r.DokumentyPoprawioneSprzedaz, r.DokumentyFk, r.DokumentyFkZakup, r.DokumentyFkSprzedaz));
             Assert.Equal((2, 1m, 4.5m), (r.DokumentySkanowaneIlosc, r.KosztSkanowania, r.KosztPoprawiania));
@@ -166,8 +166,17 @@ namespace Common.Stats.Tests
             // 600 zł za 97 minut pracy
             Assert.Equal((53.5m, 546.5m, 0.91m, 371.13m), (r.KosztPracy, r.Zyskownosc, r.Efektywnosc, r.Przychod));
 
+            // kwiecień: ewa 30 zł/godz. do 15., od 16. bez daty końca 90 zł/godz. (średnio 1 zł/min.); RCP w maju do 31.
+            var ewa = new Users { Name = "ewa" };
+            ewa.WynagrodzeniaPrac.Add(new WynagrodzeniaPrac { DataOd = new DateTime(2024, 1, 1), DataDo = new DateTime(2024, 4, 15), Kwota = 30 });
+            ewa.WynagrodzeniaPrac.Add(new WynagrodzeniaPrac { DataOd = new DateTime(2024, 4, 16), Kwota = 90 });
+            Zapisz(ewa.WynagrodzeniaPrac[0], ewa.WynagrodzeniaPrac[1], ewa,
+                new RejestrPracy { Users = ewa, Kontrahenci = k, Start = new DateTime(2024, 5, 31, 8, 0, 0), Stop = new DateTime(2024, 5, 31, 9, 0, 0), CzasTrwaniaMin = 60 });
+            r = RentownoscKlienta(k, new DateTime(2024, 4, 1));
+            Assert.Equal((60, 60m), (r.CzasRCPMinut, r.KosztPracyRCP));
+
             Zapisz(new Konfiguracja { Pole = KonfiguracjaField.RentownoscWgMiesCzynnosci, Wartosc = "True" });
-            Assert.Equal(40, RentownoscKlienta(k).CzasRCPMinut);
+            Assert.Equal(40, RentownoscKlienta(k, Marzec).CzasRCPMinut);
         }
 
         [Fact]

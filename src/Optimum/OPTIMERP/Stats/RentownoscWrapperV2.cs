@@ -108,7 +108,7 @@ namespace Common.Stats {
     }
     public void PoliczCzasPracyRCP(RentownoscItem r, DateTime start, DateTime end) {
       var addMonthRcp = rentownoscWgMiesCzynn ? 0 : 1;
-      var rcp_prac = context.DbSession.Query<RejestrPracy>().Where(a => a.Kontrahenci.ID == r.Klient.ID && a.Start >= start.AddMonths(addMonthRcp) && a.Stop <= end.AddMonths(addMonthRcp)).ToList();
+      var rcp_prac = context.DbSession.Query<RejestrPracy>().Where(a => a.Kontrahenci.ID == r.Klient.ID && a.Start >= start.AddMonths(addMonthRcp) && a.Stop < end.Date.AddDays(1).AddMonths(addMonthRcp)).ToList();
       r.CzasRCPMinut = rcp_prac.Sum(z => z.CzasTrwaniaMin);
       foreach (var prac in rcp_prac.GroupBy(x => x.Users)) {
         var cost_prac = PobierzKosztPracyPracownikaMin(prac.Key, start, end);
@@ -120,7 +120,7 @@ namespace Common.Stats {
       r.KosztPracyRCPCalcTxt = r.KosztPracyRCPCalcTxt.TrimEnd('+');
     }
     public decimal PobierzKosztPracyPracownikaMin(Users user, DateTime start, DateTime end) {
-      return user.WynagrodzeniaPrac.Where(a => (a.DataDo >= start && a.DataOd <= end) || (a.DataDo == null && start >= a.DataOd)).ToList().Sum(x => x.Kwota) / 60;
+      return user.WynagrodzeniaPrac.Where(a => (a.DataDo >= start && a.DataOd <= end) || (a.DataDo == null && a.DataOd <= end)).Select(x => x.Kwota).DefaultIfEmpty().Average() / 60;
     }
     public void PoliczKosztKsiegowania(RentownoscItem r, List<DaneFaktury> docs, DateTime start, DateTime end) {
       foreach (var zatwierdzajacy_lista in docs.Where(z => z.CzasWprowadzenia.HasValue).GroupBy(z => z.Zatwierdzil)) {
