@@ -29,10 +29,10 @@ namespace Common.Stats
       ISession session)
     {
       Dictionary<string, StatsFunctions> result = new Dictionary<string, StatsFunctions>();
-      int num = (int) Math.Round((stop_date - start_date).TotalDays, MidpointRounding.AwayFromZero) + 1;
-      for (int index = 0; index < num; ++index)
+      int ile_dni = (int) Math.Round((stop_date - start_date).TotalDays, MidpointRounding.AwayFromZero) + 1;
+      for (int index = 0; index < ile_dni; ++index)
       {
-        DateTime data = start_date.AddDays((double) index);
+        DateTime data = start_date.AddDays(index);
         foreach (Users user in DataLoaders.UsersActive(session))
           StatystykiMaster.GetUserStatistic(user.Name, data, result, session);
       }
@@ -46,30 +46,29 @@ namespace Common.Stats
       ISession session)
     {
       DateTime d_stop = data.AddDays(1.0);
-      IQueryable<Statystyki> source = session.Query<Statystyki>().Where<Statystyki>((System.Linq.Expressions.Expression<Func<Statystyki, bool>>) (st => st.CzasLogowania.Value > data && (DateTime?) st.CzasLogowania < d_stop && st.User.ToLower() == user.ToLower()));
-      if (source.Count<Statystyki>() == 0)
+      IQueryable<Statystyki> sesje = session.Query<Statystyki>().Where(st => st.CzasLogowania > data && st.CzasLogowania < d_stop && st.User.ToLower() == user.ToLower());
+      if (sesje.Count() == 0)
         return;
-      double num2 = 0.0;
-      int num3 = source.Sum<Statystyki>((System.Linq.Expressions.Expression<Func<Statystyki, int>>) (s => s.IloscFakturWprowadzonych.Value));
-      TimeSpan timeSpan1 = new TimeSpan(0L);
-      foreach (Statystyki statystyki in source)
+      double czas_sesji = 0.0;
+      int wprowadzone = sesje.Sum(s => s.IloscFakturWprowadzonych.Value);
+      TimeSpan czas_efektywny = TimeSpan.Zero;
+      foreach (Statystyki statystyki in sesje)
       {
-        TimeSpan result1 = new TimeSpan(0L);
-        if (TimeSpan.TryParse(statystyki.EfektywnyCzasPracy, out result1))
-          timeSpan1 += result1;
+        if (TimeSpan.TryParse(statystyki.EfektywnyCzasPracy, out TimeSpan czas))
+          czas_efektywny += czas;
         if (statystyki.CzasWylogowania.HasValue)
-          num2 += (statystyki.CzasWylogowania.Value - statystyki.CzasLogowania.Value).TotalMinutes;
+          czas_sesji += (statystyki.CzasWylogowania.Value - statystyki.CzasLogowania.Value).TotalMinutes;
       }
-      if (num3 > 0 && timeSpan1.TotalMinutes == 0.0)
-        timeSpan1 = TimeSpan.FromMinutes(num2);
-      double totalMinutes = timeSpan1.TotalMinutes;
-      double num4 = totalMinutes > 0.0 ? (double) num3 / totalMinutes : 0.0;
+      if (wprowadzone > 0 && czas_efektywny.TotalMinutes == 0.0)
+        czas_efektywny = TimeSpan.FromMinutes(czas_sesji);
+      double totalMinutes = czas_efektywny.TotalMinutes;
+      double wydajnosc = totalMinutes > 0.0 ? wprowadzone / totalMinutes : 0.0;
       if (!result.ContainsKey(user))
         result.Add(user, new StatsFunctions());
-      if (num3 <= 0)
+      if (wprowadzone <= 0)
         return;
-      result[user].WprowadzoneAll += num3;
-      result[user].WydajnoscRzeczywista += num4;
+      result[user].WprowadzoneAll += wprowadzone;
+      result[user].WydajnoscRzeczywista += wydajnosc;
       ++result[user].IloscWpisow;
     }
 
@@ -109,49 +108,44 @@ namespace Common.Stats
       string user_name,
       bool poprawione)
     {
-      Users user = this.session.Query<Users>().FirstOrDefault<Users>((System.Linq.Expressions.Expression<Func<Users, bool>>) (q => q.Name.Equals(user_name)));
+      Users user = this.session.Query<Users>().FirstOrDefault(q => q.Name.Equals(user_name));
       this.user_stats = new StatsFunctions();
       this.zbiorcze_stats = new StatsFunctions();
       this.TableUser = this.InitTable();
       this.TableZbiorczo = this.InitTable();
-      int num = (int) Math.Round((stop_date - start_date).TotalDays, MidpointRounding.AwayFromZero) + 1;
-      for (int index = 0; index < num; ++index)
+      int ile_dni = (int) Math.Round((stop_date - start_date).TotalDays, MidpointRounding.AwayFromZero) + 1;
+      for (int index = 0; index < ile_dni; ++index)
       {
-        DateTime dt = start_date.AddDays((double) index);
-        DateTime date1 = new DateTime(dt.Year, dt.Month, dt.Day);
-        DateTime dt2 = date1.AddDays(1.0);
-        DateTime date2 = new DateTime(dt2.Year, dt2.Month, dt2.Day);
-        List<DaneFaktury> list = (List<DaneFaktury>) null;
+        DateTime dt = start_date.AddDays(index);
+        DateTime d_start = new DateTime(dt.Year, dt.Month, dt.Day);
+        DateTime dt2 = d_start.AddDays(1.0);
+        DateTime d_stop = new DateTime(dt2.Year, dt2.Month, dt2.Day);
+        List<DaneFaktury> list = null;
         if (!poprawione)
         {
-          list = this.session.Query<DaneFaktury>().Where<DaneFaktury>((System.Linq.Expressions.Expression<Func<DaneFaktury, bool>>) (q => q.DataSkanowania >= (DateTime?) date1 && q.DataSkanowania <= (DateTime?) date2 && (q.Status.Value == (DaneFakturyStatus) 1 || q.Status == (DaneFakturyStatus?) (DaneFakturyStatus) 20))).ToList<DaneFaktury>();
-          this.AddRowToTable(this.TableZbiorczo, date1, list, this.zbiorcze_stats);
+          list = this.session.Query<DaneFaktury>().Where(q => q.DataSkanowania >= d_start && q.DataSkanowania <= d_stop && (q.Status == DaneFakturyStatus.Rozliczona || q.Status == DaneFakturyStatus.Rozliczona_Poprawiona)).ToList();
+          this.AddRowToTable(this.TableZbiorczo, d_start, list, this.zbiorcze_stats);
         }
         else
         {
-          list = this.session.Query<DaneFaktury>().Where<DaneFaktury>((System.Linq.Expressions.Expression<Func<DaneFaktury, bool>>) (q => q.DataSkanowania >= (DateTime?) date1 && q.DataSkanowania <= (DateTime?) date2 && (q.Status.Value == (DaneFakturyStatus) 3 || q.Status == (DaneFakturyStatus?) (DaneFakturyStatus) 20))).ToList<DaneFaktury>();
-          this.AddRowToTablePoprawione(this.TableZbiorczo, date1, list, this.zbiorcze_stats);
+          list = this.session.Query<DaneFaktury>().Where(q => q.DataSkanowania >= d_start && q.DataSkanowania <= d_stop && (q.Status == DaneFakturyStatus.Przyjeta || q.Status == DaneFakturyStatus.Zatwierdzona_Poprawiona)).ToList();
+          this.AddRowToTablePoprawione(this.TableZbiorczo, d_start, list, this.zbiorcze_stats);
         }
-        List<DaneFaktury> list1 = list.Where<DaneFaktury>((Func<DaneFaktury, bool>) (q => q.Kontrahent != null)).ToList<DaneFaktury>();
+        List<DaneFaktury> list_user = list.Where(q => q.Kontrahent != null).ToList();
         if (poprawione)
-          list1 = list1.Where<DaneFaktury>((Func<DaneFaktury, bool>) (q =>
-          {
-            int? poprawil = q.Poprawil;
-            int id = user.ID;
-            return poprawil.GetValueOrDefault() == id & poprawil.HasValue;
-          })).ToList<DaneFaktury>();
+          list_user = list_user.Where(q => q.Poprawil == user.ID).ToList();
         else
-          list1 = list1.Where<DaneFaktury>((Func<DaneFaktury, bool>) (q => q.Zatwierdzil == user.Name)).ToList<DaneFaktury>();
+          list_user = list_user.Where(q => q.Zatwierdzil == user.Name).ToList();
         if (!string.IsNullOrEmpty(firma))
         {
-          Kontrahenci knt = this.session.Query<Kontrahenci>().FirstOrDefault<Kontrahenci>((System.Linq.Expressions.Expression<Func<Kontrahenci, bool>>) (k => k.OptimaLogin.ToUpper() == firma.ToUpper()));
+          Kontrahenci knt = this.session.Query<Kontrahenci>().FirstOrDefault(k => k.OptimaLogin.ToUpper() == firma.ToUpper());
           if (knt != null)
-            list1 = list1.Where<DaneFaktury>((Func<DaneFaktury, bool>) (p => p.Kontrahent.NIP == knt.NIP)).ToList<DaneFaktury>();
+            list_user = list_user.Where(p => p.Kontrahent.NIP == knt.NIP).ToList();
         }
         if (!poprawione)
-          this.AddRowToTable(this.TableUser, date1, list1, this.user_stats);
+          this.AddRowToTable(this.TableUser, d_start, list_user, this.user_stats);
         else
-          this.AddRowToTablePoprawione(this.TableUser, date1, list1, this.user_stats);
+          this.AddRowToTablePoprawione(this.TableUser, d_start, list_user, this.user_stats);
       }
     }
 
@@ -161,75 +155,41 @@ namespace Common.Stats
       List<DaneFaktury> list,
       StatsFunctions stats)
     {
-      TimeSpan timeSpan1 = new TimeSpan(0L);
-      TimeSpan timeSpan2 = new TimeSpan(0L);
+      TimeSpan czas_wprowadzania = TimeSpan.Zero;
+      TimeSpan czas_poprawionych = TimeSpan.Zero;
       DataRow row = table.NewRow();
-      row["Argument"] = (object) dt;
-      int num1 = 0;
-      int num2 = 0;
-      int num3 = 0;
-      double num4 = 0.0;
-      double num5 = 0.0;
+      row["Argument"] = dt;
+      int ilosc = 0;
+      int ilosc_poprawionych = 0;
+      int ilosc_zatwierdzonych = 0;
+      double dok_min_log = 0.0;
+      double dok_min = 0.0;
       if (list.Count > 0)
       {
-        num1 = list.Count;
-        num3 = list.Count<DaneFaktury>((Func<DaneFaktury, bool>) (q =>
-        {
-          if (q.CzasWprowadzenia.HasValue)
-          {
-            DaneFakturyStatus? status = q.Status;
-            DaneFakturyStatus daneFakturyStatus = (DaneFakturyStatus) 1;
-            return status.GetValueOrDefault() == daneFakturyStatus & status.HasValue;
-          }
-          return false;
-        }));
-        num2 = list.Count<DaneFaktury>((Func<DaneFaktury, bool>) (q =>
-        {
-          DaneFakturyStatus? status = q.Status;
-          DaneFakturyStatus daneFakturyStatus = (DaneFakturyStatus) 20;
-          return status.GetValueOrDefault() == daneFakturyStatus & status.HasValue;
-        }));
-        double num7 = 0.0;
-        double num8 = (double) list.Where<DaneFaktury>((Func<DaneFaktury, bool>) (q =>
-        {
-          if (q.CzasWprowadzenia.HasValue)
-          {
-            DaneFakturyStatus? status = q.Status;
-            DaneFakturyStatus daneFakturyStatus = (DaneFakturyStatus) 1;
-            return status.GetValueOrDefault() == daneFakturyStatus & status.HasValue;
-          }
-          return false;
-        })).Sum<DaneFaktury>((Func<DaneFaktury, int>) (q => q.CzasWprowadzenia.Value));
-        double num9 = (double) list.Where<DaneFaktury>((Func<DaneFaktury, bool>) (q =>
-        {
-          if (q.CzasWprowadzenia.HasValue)
-          {
-            DaneFakturyStatus? status = q.Status;
-            DaneFakturyStatus daneFakturyStatus = (DaneFakturyStatus) 20;
-            return status.GetValueOrDefault() == daneFakturyStatus & status.HasValue;
-          }
-          return false;
-        })).Sum<DaneFaktury>((Func<DaneFaktury, int>) (q => q.CzasWprowadzenia.Value));
-        timeSpan1 = TimeSpan.FromMilliseconds(num8);
-        timeSpan2 = TimeSpan.FromMilliseconds(num9);
-        double totalMinutes = timeSpan1.TotalMinutes;
+        ilosc = list.Count;
+        ilosc_zatwierdzonych = list.Count(q => q.CzasWprowadzenia.HasValue && q.Status == DaneFakturyStatus.Rozliczona);
+        ilosc_poprawionych = list.Count(q => q.Status == DaneFakturyStatus.Rozliczona_Poprawiona);
+        double czas_pracy_min = 0.0;
+        czas_wprowadzania = TimeSpan.FromMilliseconds(list.Where(q => q.CzasWprowadzenia.HasValue && q.Status == DaneFakturyStatus.Rozliczona).Sum(q => q.CzasWprowadzenia.Value));
+        czas_poprawionych = TimeSpan.FromMilliseconds(list.Where(q => q.CzasWprowadzenia.HasValue && q.Status == DaneFakturyStatus.Rozliczona_Poprawiona).Sum(q => q.CzasWprowadzenia.Value));
+        double totalMinutes = czas_wprowadzania.TotalMinutes;
         if (totalMinutes > 0.0)
-          num4 = (double) num3 / totalMinutes;
-        if (num7 > 0.0)
-          num5 = (double) num3 / num7;
+          dok_min_log = ilosc_zatwierdzonych / totalMinutes;
+        if (czas_pracy_min > 0.0)
+          dok_min = ilosc_zatwierdzonych / czas_pracy_min;
       }
-      stats.WprowadzoneZatwierdzone += num3;
-      row["Value"] = (object) num1;
-      row["DokMin"] = (object) Math.Round(num5, 2);
-      row["DokMinLog"] = (object) Math.Round(num4, 2);
-      if (num1 > 0)
+      stats.WprowadzoneZatwierdzone += ilosc_zatwierdzonych;
+      row["Value"] = ilosc;
+      row["DokMin"] = Math.Round(dok_min, 2);
+      row["DokMinLog"] = Math.Round(dok_min_log, 2);
+      if (ilosc > 0)
         table.Rows.Add(row);
-      stats.WprowadzoneAll += num1;
-      stats.WprowadzonePoprawione += num2;
-      stats.WydajnoscRzeczywista += num4;
-      stats.EfektywnyCzasPracy += timeSpan1.TotalMinutes;
-      stats.EfektywnyCzasPracyPoprawionych += timeSpan2.TotalMinutes;
-      if (num1 <= 0)
+      stats.WprowadzoneAll += ilosc;
+      stats.WprowadzonePoprawione += ilosc_poprawionych;
+      stats.WydajnoscRzeczywista += dok_min_log;
+      stats.EfektywnyCzasPracy += czas_wprowadzania.TotalMinutes;
+      stats.EfektywnyCzasPracyPoprawionych += czas_poprawionych.TotalMinutes;
+      if (ilosc <= 0)
         return;
       ++stats.IloscDni;
     }
@@ -240,24 +200,24 @@ namespace Common.Stats
       List<DaneFaktury> list,
       StatsFunctions stats)
     {
-      TimeSpan timeSpan = new TimeSpan(0L);
+      TimeSpan timeSpan = TimeSpan.Zero;
       DataRow row = table.NewRow();
-      row["Argument"] = (object) dt;
-      int num1 = 0;
-      double num2 = 0.0;
+      row["Argument"] = dt;
+      int ilosc = 0;
+      double dok_min = 0.0;
       if (list.Count > 0)
       {
-        num1 = list.Count;
-        timeSpan = TimeSpan.FromMilliseconds((double) list.Where<DaneFaktury>((Func<DaneFaktury, bool>) (q => q.CzasPoprawiania.HasValue)).Sum<DaneFaktury>((Func<DaneFaktury, int>) (q => q.CzasPoprawiania.Value)));
+        ilosc = list.Count;
+        timeSpan = TimeSpan.FromMilliseconds(list.Where(q => q.CzasPoprawiania.HasValue).Sum(q => q.CzasPoprawiania.Value));
         if (timeSpan.TotalMinutes > 0.0)
-          num2 = (double) num1 / timeSpan.TotalMinutes;
+          dok_min = ilosc / timeSpan.TotalMinutes;
       }
-      row["Value"] = (object) num1;
-      row["DokMin"] = (object) Math.Round(num2, 2);
-      if (num1 > 0)
+      row["Value"] = ilosc;
+      row["DokMin"] = Math.Round(dok_min, 2);
+      if (ilosc > 0)
         table.Rows.Add(row);
-      stats.WprowadzoneAll += num1;
-      stats.WydajnoscRzeczywista += num2;
+      stats.WprowadzoneAll += ilosc;
+      stats.WydajnoscRzeczywista += dok_min;
       stats.EfektywnyCzasPracy += timeSpan.TotalMinutes;
     }
 
@@ -277,7 +237,7 @@ namespace Common.Stats
       query.SetParameter("stop", stop.AddDays(1.0).Date);
       if (!string.IsNullOrEmpty(knt_id))
         query.SetParameter("knt", knt_id);
-      return TimeSpan.FromMilliseconds((double) query.UniqueResult<int>());
+      return TimeSpan.FromMilliseconds(query.UniqueResult<int>());
     }
   }
 }
