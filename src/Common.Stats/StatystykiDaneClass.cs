@@ -28,7 +28,7 @@ namespace Common.Stats
         {
             get
             {
-                return this.session.Query<Kontrahenci>().FirstOrDefault<Kontrahenci>((System.Linq.Expressions.Expression<Func<Kontrahenci, bool>>)(k1 => k1.NIP == this.Statystyka.Kontrahent)) ?? new Kontrahenci();
+                return this.session.Query<Kontrahenci>().FirstOrDefault(k => k.NIP == this.Statystyka.Kontrahent) ?? new Kontrahenci();
             }
         }
 
@@ -37,7 +37,7 @@ namespace Common.Stats
             get
             {
                 if (string.IsNullOrEmpty(this.Statystyka.EfektywnyCzasPracy))
-                    return new TimeSpan(0L);
+                    return TimeSpan.Zero;
                 TimeSpan result;
                 TimeSpan.TryParse(this.Statystyka.EfektywnyCzasPracy, out result);
                 return result;

@@ -152,13 +152,7 @@ namespace Common.Stats.Items
 
       session.Refresh(knt);
 
-      PodatnikParametry pp = knt.PodatnikParametry.FirstOrDefault<PodatnikParametry>((Func<PodatnikParametry,  bool>) (x =>
-      {
-        int num = 1;
-        int? statusHistoryczny = x.StatusHistoryczny;
-        int valueOrDefault = statusHistoryczny.GetValueOrDefault();
-        return num == valueOrDefault & statusHistoryczny.HasValue;
-      }));
+      PodatnikParametry pp = knt.PodatnikParametry.FirstOrDefault(x => x.StatusHistoryczny == 1);
       if (pp == null)
         return;
       RodzajDzialalnosci? statusPodatnika = pp.StatusPodatnika;
@@ -172,10 +166,10 @@ namespace Common.Stats.Items
             SetPodatekDochodowyRodzaj(pp.PodatekZasada);
             break;
           case RodzajDzialalnosci.spolka_cywilna:
-            PodatnikWspolnicy firstOrDefault = pp.PodatnikWspolnicy.FirstOrDefault<PodatnikWspolnicy>();
-            if (firstOrDefault == null)
+            PodatnikWspolnicy wspolnik = pp.PodatnikWspolnicy.FirstOrDefault();
+            if (wspolnik == null)
               break;
-            SetPodatekDochodowyRodzaj(firstOrDefault.PodatekDochodowyZasada);
+            SetPodatekDochodowyRodzaj(wspolnik.PodatekDochodowyZasada);
             break;
         }
       }
@@ -191,12 +185,12 @@ namespace Common.Stats.Items
 
     private decimal PoliczPrzychod()
     {
-      var czasWGodzinach = CzasPracyKsiegowanie + CzasPracyPoprawianie + CzasRCPMinut;
-      if (czasWGodzinach == 0)
+      var czasWMinutach = CzasPracyKsiegowanie + CzasPracyPoprawianie + CzasRCPMinut;
+      if (czasWMinutach == 0)
         return 0;
 
       var ts = TimeSpan.FromMinutes(
-        Convert.ToDouble(czasWGodzinach));
+        Convert.ToDouble(czasWMinutach));
       var przychod = KwotaZafakturowania / Convert.ToDecimal(ts.TotalHours);
 
       var t = Math.Round(przychod, 2);
