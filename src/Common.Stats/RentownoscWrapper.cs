@@ -113,7 +113,7 @@ namespace Common.Stats
         public void DoAnalizeOne(RaportPlItem k, DateTime start, DateTime stop, Users user, int month_count, Dictionary<DateRange, decimal> koszt_min_pracy)
         {
             k.Terminowosc = this.GetTerminowosc(k.Kontrahent.ID, start, stop);
-            k.CzynnosciDodatkoweCzasPracy = (decimal)this.GetCasPracyCzynnosciDod(start, stop, user, k.Kontrahent);
+            k.CzynnosciDodatkoweCzasPracy = this.GetCzasPracyCzynnosciDod(start, stop, user, k.Kontrahent);
 
             var fk_name = this.program.GetSqlNameByFirmName(k.Kontrahent.OptimaLogin);
             if (!string.IsNullOrEmpty(fk_name))
@@ -149,7 +149,7 @@ namespace Common.Stats
             }
         }
 
-        private int GetCasPracyCzynnosciDod(DateTime start, DateTime stop, Users u, Kontrahenci k)
+        private int GetCzasPracyCzynnosciDod(DateTime start, DateTime stop, Users u, Kontrahenci k)
         {
             var rejestr_plus = this.context.DbSession.Query<RejestrCzynnosciKnt>()
                 .Where(a => a.Users.ID == u.ID && a.Kontrahenci.ID == k.ID && a.Start >= start.AddMonths(1) && a.Start < stop.AddDays(1).AddMonths(1)).ToList().Sum(x => x.CzasTrwania);
@@ -186,10 +186,10 @@ namespace Common.Stats
             }
 
             var addMonthRcp = this.rentownoscWgMiesCzynn ? 0 : 1;
-            var q2 = this.context.DbSession.Query<RejestrPracy>().Where(a => a.Kontrahenci.ID == k.Kontrahent.ID && a.Start >= start.AddMonths(addMonthRcp) && a.Stop < stop.AddDays(1).AddMonths(addMonthRcp));
-            if (q2.Count() > 0)
+            var rejestr_pracy = this.context.DbSession.Query<RejestrPracy>().Where(a => a.Kontrahenci.ID == k.Kontrahent.ID && a.Start >= start.AddMonths(addMonthRcp) && a.Stop < stop.AddDays(1).AddMonths(addMonthRcp));
+            if (rejestr_pracy.Count() > 0)
             {
-                var czas_rcp = q2.Sum(z => z.CzasTrwaniaMin);
+                var czas_rcp = rejestr_pracy.Sum(z => z.CzasTrwaniaMin);
                 k.CzasRCP += czas_rcp;
                 k.KosztRCP += czas_rcp * koszt_min_pracy;
             }
@@ -215,15 +215,15 @@ namespace Common.Stats
                     }
                     if (potwierdzenie.DataOdbioru.Day > 5 && potwierdzenie.DataOdbioru.Day <= 15)
                     {
-                        info.Add(k.ToString("yyyyMM"), Convert.ToDecimal(0.8));
+                        info.Add(k.ToString("yyyyMM"), 0.8m);
                     }
                     if (potwierdzenie.DataOdbioru.Day > 15)
                     {
                         var p = potwierdzenie.DataOdbioru.Day - 15;
-                        var v = 0.8m - (p * Convert.ToDecimal(0.1));
-                        if (v < Convert.ToDecimal(0.1))
+                        var v = 0.8m - (p * 0.1m);
+                        if (v < 0.1m)
                         {
-                            v = Convert.ToDecimal(0.1);
+                            v = 0.1m;
                         }
                         info.Add(k.ToString("yyyyMM"), v);
                     }
@@ -245,11 +245,11 @@ namespace Common.Stats
             for (int i = 0; i < month_count; i++)
             {
                 var _end = _start.LastMonthDay();
-                var year = this.context.DbSession.Query<PlatnosciKnt>().OrderByDescending(q => q.DataOd)
+                var platnosc = this.context.DbSession.Query<PlatnosciKnt>().OrderByDescending(q => q.DataOd)
                     .FirstOrDefault(t => t.DataOd <= _start && t.DataDo >= _end && t.Kontrahenci.ID == knt_id);
-                if (year != null)
+                if (platnosc != null)
                 {
-                    v += year.Kwota;
+                    v += platnosc.Kwota;
                 }
 
                 var platnosci_dodatkowe = this.context.DbSession.Query<PlatnoscDodatkowaKnt>().Where(z => z.Klient.ID == knt_id && z.Rok == _start.Year && z.Miesiac == _start.Month).ToList();
