@@ -85,7 +85,7 @@ namespace Common.Stats
             {
                 if (this.RodzajDzialalnosci != null)
                 {
-                    return Tools.DescriptionAttr((RodzajDzialalnosci)RodzajDzialalnosci);
+                    return Tools.DescriptionAttr(RodzajDzialalnosci);
                 }
                 return "-----";
             }

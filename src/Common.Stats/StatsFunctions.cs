@@ -173,14 +173,14 @@ namespace Common.Stats
             return new List<UserStatItem>();
         }
 
-        private StatystykaItem GenerateList(List<DaneFaktury> list, DateTime dt,Dictionary<DateTime,StatystykaItem> stat_item)
+        private StatystykaItem GenerateList(List<DaneFaktury> list, DateTime dt,Dictionary<DateTime,StatystykaItem> stats)
         {
             var list_eva = list.Where(q => q.DaneFakturyType == Common.Enums.DaneFakturyType.Eva).ToList();
             var list_meltalix = list.Where(q => q.DaneFakturyType == Common.Enums.DaneFakturyType.Live && q.Status == Common.Enums.DaneFakturyStatus.Rozliczona).ToList();
             var list_meltalix_popr = list.Where(q => q.DaneFakturyType == Common.Enums.DaneFakturyType.Live && q.Status == Common.Enums.DaneFakturyStatus.Rozliczona_Poprawiona).ToList();
             var czas_prac_eva = list_eva.Where(q => q.CzasWprowadzenia.HasValue).Sum(q => q.CzasWprowadzenia.Value);
             czas_prac_eva+= (list_eva.Count- list_eva.Count(q => q.CzasWprowadzenia.HasValue))*1000;
-            var stat_item2 = new StatystykaItem()
+            var stat_item = new StatystykaItem()
             {
                 DataZdarzenia=dt,
                 IloscDokEva= list_eva.Count,
@@ -192,8 +192,8 @@ namespace Common.Stats
                 PorownanieUzytkownikowTyp=PorownanieUzytkownikowTyp.Dziennie,
             };
 
-            stat_item.Add(dt, stat_item2);
-            return stat_item2;
+            stats.Add(dt, stat_item);
+            return stat_item;
         }
 
         public double PoliczSredniaWydajnoscMeltalixByUser(List<StatystykaItem> items)
