@@ -26,13 +26,13 @@ namespace Common.Stats
 
             DataRow row = null;
 
-            foreach (var i in DataLoaders.LoadKontrahenci(Context.DbSession))
+            foreach (var knt in DataLoaders.LoadKontrahenci(Context.DbSession))
             {
-                var ilosc = Context.DbSession.Query<Meltalix.DB.Model.AudytCheck>().Count(q => q.IsError && q.Kontrahenci.ID == i.ID && q.DataDokumentu.Value >= DateRange.Start && q.DataDokumentu <= DateRange.End);
+                var ilosc = Context.DbSession.Query<Meltalix.DB.Model.AudytCheck>().Count(q => q.IsError && q.Kontrahenci.ID == knt.ID && q.DataDokumentu.Value >= DateRange.Start && q.DataDokumentu <= DateRange.End);
                 if (ilosc != 0)
                 {
                     row = ds.NewRow();
-                    row["Argument"] = i.OptimaLogin;
+                    row["Argument"] = knt.OptimaLogin;
                     row["Value"] = ilosc;
                     ds.Rows.Add(row);
                 }

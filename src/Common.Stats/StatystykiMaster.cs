@@ -228,10 +228,10 @@ namespace Common.Stats
       string user,
       string knt_id = "")
     {
-      string str = "SELECT sum(CzasWprowadzenia) FROM [DaneFaktury] where Zatwierdzil=:user and DataDokumentuFK>=:start and DataDokumentuFK<:stop";
+      string sql = "SELECT sum(CzasWprowadzenia) FROM [DaneFaktury] where Zatwierdzil=:user and DataDokumentuFK>=:start and DataDokumentuFK<:stop";
       if (!string.IsNullOrEmpty(knt_id))
-        str = str + " and ID_Kontrahent=:knt";
-      ISQLQuery query = session.CreateSQLQuery(str);
+        sql += " and ID_Kontrahent=:knt";
+      ISQLQuery query = session.CreateSQLQuery(sql);
       query.SetParameter("user", user ?? string.Empty);
       query.SetParameter("start", start.Date);
       query.SetParameter("stop", stop.AddDays(1.0).Date);
