@@ -19,7 +19,7 @@ namespace Common.Stats
             get
             {
                 double v = 0.00;
-                if (this.WprowadzoneFaktury > 0)
+                if (this.WprowadzoneFaktury > 0 && this.CzasPracy.TotalMinutes > 0)
                 {
                     v = this.WprowadzoneFaktury / this.CzasPracy.TotalMinutes;
                 }

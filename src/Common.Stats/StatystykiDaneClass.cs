@@ -20,7 +20,7 @@ namespace Common.Stats
             get
             {
                 TimeSpan timeSpan = TimeSpan.FromMinutes((this.Statystyka.CzasWylogowania.Value - this.Statystyka.CzasLogowania.Value).TotalMinutes);
-                return new TimeSpan(timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
+                return new TimeSpan(timeSpan.Days, timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
             }
         }
 

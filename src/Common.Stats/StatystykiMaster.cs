@@ -46,7 +46,7 @@ namespace Common.Stats
       ISession session)
     {
       DateTime d_stop = data.AddDays(1.0);
-      IQueryable<Statystyki> sesje = session.Query<Statystyki>().Where(st => st.CzasLogowania > data && st.CzasLogowania < d_stop && st.User.ToLower() == user.ToLower());
+      IQueryable<Statystyki> sesje = session.Query<Statystyki>().Where(st => st.CzasLogowania >= data && st.CzasLogowania < d_stop && st.User.ToLower() == user.ToLower());
       if (sesje.Count() == 0)
         return;
       double czas_sesji = 0.0;
@@ -123,12 +123,12 @@ namespace Common.Stats
         List<DaneFaktury> list = null;
         if (!poprawione)
         {
-          list = this.session.Query<DaneFaktury>().Where(q => q.DataSkanowania >= d_start && q.DataSkanowania <= d_stop && (q.Status == DaneFakturyStatus.Rozliczona || q.Status == DaneFakturyStatus.Rozliczona_Poprawiona)).ToList();
+          list = this.session.Query<DaneFaktury>().Where(q => q.DataSkanowania >= d_start && q.DataSkanowania < d_stop && (q.Status == DaneFakturyStatus.Rozliczona || q.Status == DaneFakturyStatus.Rozliczona_Poprawiona)).ToList();
           this.AddRowToTable(this.TableZbiorczo, d_start, list, this.zbiorcze_stats);
         }
         else
         {
-          list = this.session.Query<DaneFaktury>().Where(q => q.DataSkanowania >= d_start && q.DataSkanowania <= d_stop && (q.Status == DaneFakturyStatus.Przyjeta || q.Status == DaneFakturyStatus.Zatwierdzona_Poprawiona)).ToList();
+          list = this.session.Query<DaneFaktury>().Where(q => q.DataSkanowania >= d_start && q.DataSkanowania < d_stop && (q.Status == DaneFakturyStatus.Przyjeta || q.Status == DaneFakturyStatus.Zatwierdzona_Poprawiona)).ToList();
           this.AddRowToTablePoprawione(this.TableZbiorczo, d_start, list, this.zbiorcze_stats);
         }
         List<DaneFaktury> list_user = list.Where(q => q.Kontrahent != null).ToList();
