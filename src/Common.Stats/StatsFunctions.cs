@@ -1,4 +1,5 @@
 using Common.Enums;
+using Common.UI;
 using Telrivan.API.Items;
 using Meltalix.Business;
 using Meltalix.Business.ExternalApi;
@@ -165,11 +166,14 @@ namespace Common.Stats
                 var evat_stat_list =eva_srv.GeUsertStatisctic( user_email, data_od, data_do);
                 return evat_stat_list;
             }
-            catch
+            catch (Exception ex)
             {
+                CommonDialogs.MessageBoxInfo("Nie udało się pobrać statystyk z Eva: " + ex.Message);
             }
-
-            eva_srv.Dispose();
+            finally
+            {
+                eva_srv.Dispose();
+            }
             return new List<UserStatItem>();
         }
 
