@@ -25,7 +25,7 @@ namespace Common.Stats
 
         public double SredniaWydajnosc()
         {
-            if(WprowadzoneAll>0)
+            if(WprowadzoneAll>0 && EfektywnyCzasPracy>0)
             {
                 return Math.Round(WprowadzoneZatwierdzone / EfektywnyCzasPracy, 2);
             }
@@ -38,7 +38,7 @@ namespace Common.Stats
         {
             get
             {
-                if (WprowadzoneAll > 0)
+                if (WprowadzoneAll > 0 && EfektywnyCzasPracy > 0)
                 {
                     return Math.Round(WprowadzoneAll / EfektywnyCzasPracy, 2);
                 }
@@ -50,7 +50,7 @@ namespace Common.Stats
         }
         public double SredniaWydajnoscPoprwionych()
         {
-            if (WprowadzonePoprawione > 0)
+            if (WprowadzonePoprawione > 0 && EfektywnyCzasPracyPoprawionych > 0)
             {
                 return Math.Round(WprowadzonePoprawione / EfektywnyCzasPracyPoprawionych, 2);
             }
