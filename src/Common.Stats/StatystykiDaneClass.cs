@@ -19,6 +19,8 @@ namespace Common.Stats
         {
             get
             {
+                if (!this.Statystyka.CzasWylogowania.HasValue)
+                    return TimeSpan.Zero;
                 TimeSpan timeSpan = TimeSpan.FromMinutes((this.Statystyka.CzasWylogowania.Value - this.Statystyka.CzasLogowania.Value).TotalMinutes);
                 return new TimeSpan(timeSpan.Days, timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
             }

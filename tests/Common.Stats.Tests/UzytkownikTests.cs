@@ -45,6 +45,10 @@ namespace Common.Stats.Tests
             dane.Statystyka = new Statystyki { CzasLogowania = d, CzasWylogowania = d, Kontrahent = "999" };
             Assert.Null(dane.Firma.OptimaLogin);
             Assert.Equal(TimeSpan.Zero, dane.EfektCzasPracy);
+
+            // sesja bez wylogowania nie ma jeszcze czasu pracy
+            dane.Statystyka = new Statystyki { CzasLogowania = d };
+            Assert.Equal(TimeSpan.Zero, dane.CzasPracy);
         }
     }
 }
